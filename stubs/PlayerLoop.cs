@@ -86,7 +86,7 @@ namespace UnityEngine
 
 		static IEnumerable<Component> Live ()
 		{
-			return GameObject.scene.ToArray().SelectMany(o => o.components.ToArray()).Where(c => c.gameObject.activeInHierarchy && !c.gameObject.destroyed);
+			return GameObject.scene.ToArray().SelectMany(o => o.components.ToArray()).Where(c => c.gameObject.activeInHierarchy);
 		}
 
 		static void Call (string method)
