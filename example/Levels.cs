@@ -117,6 +117,7 @@ public static class Levels
 		{
 			carSpot.AddComponent<CarParkingSpot>();
 			var cow = Make("Cow", "animal", 10, 0, 5);
+			cow.transform.rotation = Quaternion.Euler(0, 90, 0);
 			cow.AddComponent<Animation>();
 			cow.AddComponent<AnimalsGetHit>();
 			var animal = cow.AddComponent<AnimalsController>();

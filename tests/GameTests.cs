@@ -260,11 +260,18 @@ public class GameTests
 		var cow = Tagged("animal");
 		Do("run 10");
 		Assert.Equal("walk", cow.animation.playing);
-		Assert.NotEqual(10, cow.transform.position.x);
+		Assert.True(cow.transform.position.x > 10);
 		Do("run 100");
 		Assert.Equal("idle1", cow.animation.playing);
-		Do("run 50");
-		Assert.Equal(180, cow.transform.eulerAngles.y, 2);
+		var x = cow.transform.position.x;
+		Do("run 60");
+		Assert.Equal(270, cow.transform.eulerAngles.y, 2);
+		Assert.True(cow.transform.position.x < x);
+		// Facing along z, the default heading, the cosine of the heading is 0: it walks on the spot.
+		cow.transform.rotation = Quaternion.Euler(0, 0, 0);
+		x = cow.transform.position.x;
+		Do("run 10");
+		Assert.Equal(x, cow.transform.position.x, 3);
 		Do("hit car cone", "run 1");
 		Assert.Equal("idle1", cow.animation.playing);
 		Do("hit animal car", "run 1");
