@@ -92,11 +92,11 @@ public class Controller : MonoBehaviour {
 		
 		// timeCounter is whole seconds: 3725 gives 62 minutes, so 1 hour, 2 minutes and 5 seconds,
 		// shown "1:2:5" without zero padding.
-		int tmp1 = game.timeCounter / 60; 
-		int hours = tmp1 / 60; 
-		tmp1 = tmp1 % 60; 
-		int tmp2 = game.timeCounter % 60; 
-		TotalTimeLabel.GetComponent<UILabel>().text = "Total Time " + hours + ":" + tmp1 + ":" + tmp2;
+		int minutes = game.timeCounter / 60; 
+		int hours = minutes / 60; 
+		minutes = minutes % 60; 
+		int seconds = game.timeCounter % 60; 
+		TotalTimeLabel.GetComponent<UILabel>().text = "Total Time " + hours + ":" + minutes + ":" + seconds;
 		
 		if(SoundButton != null){
 			float volValue;
@@ -290,12 +290,12 @@ public class Controller : MonoBehaviour {
 		MasterCenter_IOS.Instance.Leaderboard_Publish(game.timeCounter);
 		
 		TotalTimeLabel.SetActive(false);
-		int tmp1 = game.timeCounter / 60; 
-		int hours = tmp1 / 60;
+		int minutes = game.timeCounter / 60; 
+		int hours = minutes / 60;
 		
-		tmp1 = tmp1 % 60; 
-		int tmp2 = game.timeCounter % 60; 
-		CompletedTimeLabel.GetComponent<UILabel>().text = "Total Time " + hours + ":" + tmp1 + ":" + tmp2;
+		minutes = minutes % 60; 
+		int seconds = game.timeCounter % 60; 
+		CompletedTimeLabel.GetComponent<UILabel>().text = "Total Time " + hours + ":" + minutes + ":" + seconds;
 		
 		int bestTime = PlayerPrefs.GetInt("ShantyParkingBestTime");
 		// Zero means no best time saved yet, so the first finished run always becomes the best.
@@ -305,11 +305,11 @@ public class Controller : MonoBehaviour {
 			PlayerPrefs.SetInt("ShantyParkingBestTime", bestTime);			
 		}
 		
-		tmp1 = bestTime / 60; 
-		hours = tmp1 / 60;
-		tmp1 = tmp1 % 60; 
-		tmp2 = bestTime % 60; 
-		BestTimeLabel.GetComponent<UILabel>().text = "Best Time " + hours + ":" + tmp1 + ":" + tmp2;
+		minutes = bestTime / 60; 
+		hours = minutes / 60;
+		minutes = minutes % 60; 
+		seconds = bestTime % 60; 
+		BestTimeLabel.GetComponent<UILabel>().text = "Best Time " + hours + ":" + minutes + ":" + seconds;
 		
 		// Toggles pause, so this assumes the game is not already paused; if it were, the game
 		// would resume instead.
