@@ -154,19 +154,19 @@ public class Car : MonoBehaviour
 	{
 		if(hookClick)
 		{
-			var guidePos = GameObject.FindGameObjectWithTag("guide");
-			var hookPos = GameObject.FindGameObjectWithTag("hook");
+			var guideObj = GameObject.FindGameObjectWithTag("guide");
+			var hookObj = GameObject.FindGameObjectWithTag("hook");
 			
 			float dist;
-			dist = Vector3.Distance(guidePos.transform.position, hookPos.transform.position);
+			dist = Vector3.Distance(guideObj.transform.position, hookObj.transform.position);
 			// The hook button only acts within 0.3 units; a kinematic guide counts as hitched, so
 			// the same button toggles connect and disconnect.
 			if(dist < 0.3f)
 			{
-				if(!guidePos.rigidbody.isKinematic)
-					guidePos.GetComponent<Guide>().MakeConnection();				
+				if(!guideObj.rigidbody.isKinematic)
+					guideObj.GetComponent<Guide>().MakeConnection();				
 				else
-					guidePos.GetComponent<Guide>().DisconnectTrailer();
+					guideObj.GetComponent<Guide>().DisconnectTrailer();
 			}		
 			// Cleared even when out of range, so one press acts at most once.
 			hookClick = false;

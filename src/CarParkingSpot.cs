@@ -18,13 +18,13 @@ public class CarParkingSpot : MonoBehaviour {
 		int counter;
 		Bounds bnds;
 		float carVelocity;
-		var sT = GameObject.FindGameObjectWithTag("car");
+		var carObject = GameObject.FindGameObjectWithTag("car");
 		
-		if(sT)
+		if(carObject)
 		{
 			counter = 0;
 			bnds = gameObject.collider.bounds;
-			if(sT){
+			if(carObject){
 				var list = GameObject.FindGameObjectsWithTag("carsensor");
 				foreach(GameObject obj in list)
 				{
@@ -38,7 +38,7 @@ public class CarParkingSpot : MonoBehaviour {
 			{
 				// Metres per second times 3.6 gives km/h; parked means below 0.5 km/h, so 0.1 m/s
 				// gives 0.36 and counts.
-				carVelocity =  sT.rigidbody.velocity.magnitude * 3.6f;
+				carVelocity =  carObject.rigidbody.velocity.magnitude * 3.6f;
 				if(carVelocity < 0.5f)
 			  		gameScript.carParked = true;
 			  	else

@@ -26,8 +26,8 @@ public class Garage : MonoBehaviour
 		float carVelocity;
 		if(parkCar)
 		{
-			var sT = GameObject.FindGameObjectWithTag("car");
-			if(sT){
+			var carObject = GameObject.FindGameObjectWithTag("car");
+			if(carObject){
 				counter = 0;
 				bnds = gameObject.collider.bounds;
 				var list = GameObject.FindGameObjectsWithTag("carsensor");
@@ -38,7 +38,7 @@ public class Garage : MonoBehaviour
 				}
 				if(counter >= 4)
 				{
-					carVelocity =  sT.rigidbody.velocity.magnitude * 3.6f;
+					carVelocity =  carObject.rigidbody.velocity.magnitude * 3.6f;
 					if(carVelocity < 0.5f)
 				  		gameScript.carParked = true;
 				  	else
@@ -50,8 +50,8 @@ public class Garage : MonoBehaviour
 		}
 		if(parkTrailer)
 		{
-			var sT2 = GameObject.FindGameObjectWithTag("trailer");
-			if(sT2){
+			var trailerObject = GameObject.FindGameObjectWithTag("trailer");
+			if(trailerObject){
 				counter = 0;
 				bnds = gameObject.collider.bounds;
 				var list2 = GameObject.FindGameObjectsWithTag("sensor");
@@ -64,7 +64,7 @@ public class Garage : MonoBehaviour
 				// sensors for the car.
 				if(counter >= 5)
 				{
-					carVelocity =  sT2.rigidbody.velocity.magnitude * 3.6f;
+					carVelocity =  trailerObject.rigidbody.velocity.magnitude * 3.6f;
 					if(carVelocity < 0.5f)
 				  		gameScript.trailerParked = true;
 				  	else

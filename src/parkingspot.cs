@@ -22,10 +22,10 @@ public class parkingspot : MonoBehaviour {
 		if (TrailerObject)
 		{
 			Bounds b = collider.bounds;
-			GameObject[] numbers = GameObject.FindGameObjectsWithTag("sensor");
+			GameObject[] sensors = GameObject.FindGameObjectsWithTag("sensor");
 			
-			foreach (GameObject anotherNumber in numbers){
-				if (b.Contains(anotherNumber.transform.position))
+			foreach (GameObject sensor in sensors){
+				if (b.Contains(sensor.transform.position))
 					{
 						numOfParkedSensors++;
 					} 
