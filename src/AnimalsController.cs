@@ -52,8 +52,8 @@ public class AnimalsController : MonoBehaviour
 					var newSpeed = 1.01f;
 			    	// Only the x position changes, scaled by the cosine of the heading, so the
 			    	// animal walks along the world x axis and reverses after each half-turn.
-			    	var forvard = Mathf.Cos((transform.eulerAngles.y - 90) * Mathf.Deg2Rad);
-			    	var pos = transform.position + Vector3.right * forvard * 0.05f;
+			    	var forward = Mathf.Cos((transform.eulerAngles.y - 90) * Mathf.Deg2Rad);
+			    	var pos = transform.position + Vector3.right * forward * 0.05f;
 			    	transform.position = Vector3.MoveTowards(transform.position, pos, Time.deltaTime * newSpeed);
 					timeMoving += Time.deltaTime;
 				}
