@@ -103,7 +103,7 @@ public class game : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.R)) RestartLevel();
 
 		if(Input.GetKeyUp(KeyCode.F1)) {
-			help = !help ? true : false;
+			help = !help;
 		}
     }
 	
