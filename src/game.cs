@@ -183,9 +183,9 @@ public class game : MonoBehaviour {
 			return;
 
 		GUI.skin = skin;
-		String formatedTime = FormatTime ();
+		String formattedTime = FormatTime ();
 		
-		GUI.Label(new Rect(Screen.width/2-30*Screen.width/480f,3 * Screen.height / 320f,60*Screen.width/480f,45*Screen.height/320f),formatedTime,"time");
+		GUI.Label(new Rect(Screen.width/2-30*Screen.width/480f,3 * Screen.height / 320f,60*Screen.width/480f,45*Screen.height/320f),formattedTime,"time");
 
 		if (carParked == false)
 			GUI.Label (new Rect (Screen.width - 82f * Screen.width / 480f, Screen.height / 2 - 70f * Screen.height / 320f - 2, 80f * Screen.width / 480f, 30f * Screen.height / 320f), "", "cnpark");
